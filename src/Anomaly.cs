@@ -63,8 +63,9 @@ public class Anomaly : MonoBehaviour
                 if (normalVersion) normalVersion.SetActive(false);
                 if (distortedVersion) distortedVersion.SetActive(true);
                 break;
-            // No objects change when this type activates.
             case AnomalyType.LightAnomaly:
+                if (normalVersion) normalVersion.SetActive(false);
+                if (distortedVersion) distortedVersion.SetActive(true);
                 break;
             case AnomalyType.Supernatural:
                 if (distortedVersion) distortedVersion.SetActive(true);
