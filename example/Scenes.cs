@@ -114,7 +114,7 @@ public static class Scenes
         report.notesPanel = notes.gameObject;
         report.notesDisplay = notes;
         notes.allNotes.AddRange(new[] { "Note 1", "Note 2" });
-        notes.notesText = report.notesText = Make<TextMeshProUGUI>("Note Text", notes.gameObject);
+        notes.notesText = Make<TextMeshProUGUI>("Note Text", notes.gameObject);
         notes.nextButton = Button("Next Note", null, notes.gameObject);
         notes.previousButton = Button("Previous Note", null, notes.gameObject);
         Button("Close Notes", notes.CloseNotesPanel, notes.gameObject);
