@@ -19,7 +19,7 @@ namespace StandIn
         internal static (string name, Action build)[] scenes = new (string, Action)[0];
         internal static int sceneIndex = -1;
         internal static int frame;
-        internal static double time => frame * 0.02;
+        internal static double time => frame * (double)FrameTime;
 
         static int pendingScene = -1;
         static bool building;
@@ -41,7 +41,7 @@ namespace StandIn
 
         public static void Run(double seconds)
         {
-            for (int i = (int)Math.Round(seconds / 0.02); i > 0; i--)
+            for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--)
             {
                 Frame();
             }
@@ -54,13 +54,13 @@ namespace StandIn
         public static void Frame(Action input = null)
         {
             frame++;
-            foreach (var behaviour in Behaviours().Where(b => Live(b) && !b.started))
+            var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            foreach (var behaviour in behaviours.Where(b => Live(b) && !b.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
             input?.Invoke();
-            var behaviours = Behaviours();
             foreach (var behaviour in behaviours.Where(b => Live(b) && b.started))
             {
                 Call(behaviour, "Update");
@@ -130,11 +130,6 @@ namespace StandIn
                 }
                 gameObject.transform.SetParent(null);
             }
-        }
-
-        static List<MonoBehaviour> Behaviours()
-        {
-            return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
         }
 
         static bool Live(MonoBehaviour behaviour)

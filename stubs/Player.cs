@@ -92,7 +92,7 @@ namespace StandIn
 
         static Component FindComponent(string typeName)
         {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(c => c.GetType().Name == typeName)
+            return UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == typeName)
                 ?? throw new ArgumentException($"no active {typeName}");
         }
 
