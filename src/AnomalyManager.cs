@@ -81,6 +81,7 @@ public class AnomalyManager : MonoBehaviour
         {
             yield return new WaitForSeconds(noteSpawnInterval);
             SpawnNextNote();
+            CheckWarning();
         }
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class BlinkScript : MonoBehaviour
 {
@@ -42,14 +43,20 @@ public class BlinkScript : MonoBehaviour
 
         // Left visible even if stopped mid-blink.
         targetObject.SetActive(true); // Ensure object is active when stopping
+        if (targetObject == gameObject)
+            GetComponent<Graphic>().enabled = true;
     }
 
     System.Collections.IEnumerator Blink()
     {
         while (true)
         {
-            // One toggle per blinkInterval, so 0.5 s gives a full on/off cycle every second.
-            targetObject.SetActive(!targetObject.activeSelf);
+            // One toggle per blinkInterval, so 0.5 s gives a full on/off cycle every second. The
+            // script's own object blinks its graphic, as going inactive would end this coroutine.
+            if (targetObject == gameObject)
+                GetComponent<Graphic>().enabled = !GetComponent<Graphic>().enabled;
+            else
+                targetObject.SetActive(!targetObject.activeSelf);
             yield return new WaitForSeconds(blinkInterval);
         }
     }

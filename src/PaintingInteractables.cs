@@ -21,6 +21,11 @@ public class PaintingInteractables : MonoBehaviour
         {
             HandleMouseHover();
         }
+        else
+        {
+            DeactivateLastObject();
+            lastHoveredObject = null;
+        }
     }
 
     private void HandleMouseHover()

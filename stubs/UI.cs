@@ -73,7 +73,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MonoBehaviour
+    /// <summary>
+    /// The base of what the UI draws: an image or a text.
+    /// </summary>
+    public class Graphic : MonoBehaviour
+    {
+    }
+
+    public class Image : Graphic
     {
         public Color color { get; set; } = new Color(1, 1, 1, 1);
     }
@@ -81,7 +88,7 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-    public class TextMeshProUGUI : MonoBehaviour
+    public class TextMeshProUGUI : UnityEngine.UI.Graphic
     {
         public string text { get; set; } = "";
     }

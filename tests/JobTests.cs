@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Session;
 
@@ -63,6 +64,10 @@ public class JobTests
         Assert.True(Has(full, "Lamp (distorted)") && !Has(full, "Lamp (normal)"));
         Assert.True(Has(full, "Loft Light (distorted)") && !Has(full, "Crate (normal)"));
         Assert.Equal("scene 5 Death", game.Show("click Next", "wait 61")[0]);
+
+        var noted = Night(quiet: false);
+        noted.Fill();
+        Assert.Equal("scene 5 Death", noted.Show("wait 112")[0]);
     }
 
     [Fact]
@@ -173,6 +178,16 @@ public class JobTests
         Assert.False(Has(game.Show("wait 0.5"), "Rec Dot"));
         Assert.True(Has(game.Show("wait 0.5"), "Rec Dot"));
         Assert.True(Has(game.Show("wait 0.5", "call BlinkScript StopBlinking", "wait 1"), "Rec Dot"));
+
+        var own = new GameObject("Own Blink");
+        own.SetActive(false);
+        var image = own.AddComponent<Image>();
+        own.AddComponent<BlinkScript>();
+        own.SetActive(true);
+        game.Show("wait 0.02");
+        Assert.True(own.activeSelf && !image.enabled);
+        game.Show("wait 0.5");
+        Assert.True(own.activeSelf && image.enabled);
     }
 
     [Fact]
