@@ -141,7 +141,7 @@ public class SwatchManager : MonoBehaviour
 
             if (interactableScript != null)
             {
-                // Turning the script off only stops its Update-free callbacks; Unity still sends
+                // Turning the script off does not stop its mouse callbacks; Unity still sends
                 // mouse events to disabled scripts.
                 interactableScript.enabled = false;
                 Debug.Log($"Interactable Script Disabled: {interactableScript.name}");
